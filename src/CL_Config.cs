@@ -21,6 +21,10 @@ namespace TRAD_TALNEVIK
         {
             Name = string.Empty;
             PathLang = string.Empty;
+            PathTrad = string.Empty;
+            FolderSource = string.Empty;
+            FolderDest = string.Empty;
+            FolderTrad = string.Empty;
             Source = string.Empty;
             Dest = string.Empty;
             Trad = string.Empty;

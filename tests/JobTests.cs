@@ -121,4 +121,23 @@ public class JobTests : IDisposable
                 Source.Take(3).Select(L => L.TypeL).ToArray());
         }
     }
+
+    [Fact]
+    public void Program_RunsCurrentSetup()
+    {
+        string Cfg = Write("cfg.txt", "CONFIG", "{ other", "}", "CONFIG*", "{ main", "PATH LANG = " + Path.Combine(Dir, "lang"),
+            "FOLDER SOURCE = fr", "FOLDER DEST = en", "PATH TRAD = " + Path.Combine(Dir, "trad"), "File = a.txt", "File = b.txt", "}");
+        Write("lang/fr/a.txt", "1=un", "2=deux", "3=trois", "4=quatre");
+        Directory.CreateDirectory(Path.Combine(Dir, "lang/en"));
+        string Work = Write("trad/a.txt", " 1=one", "2=deux !!!", " 3=");
+
+        Assert.Equal(0, Program.Main(new[] { Cfg, "DEBUG_Partial" }));
+        Assert.Equal(new[] { " 1=one", "2=deux !!!", "3=trois", "4=quatre" }, File.ReadAllLines(Work));
+        Assert.Equal(new[] { "1=one", "2=(2)deux !!!", "3=(3)trois", "4=(4)quatre" }, File.ReadAllLines(Path.Combine(Dir, "lang/en/a.txt")));
+        Assert.False(File.Exists(Path.Combine(Dir, "lang/en/b.txt")));
+        string[] Lines = File.ReadAllLines(Cfg);
+        Assert.Equal("CONFIG*", Lines[Array.IndexOf(Lines, "{ main") - 1]);
+
+        Assert.Equal(1, Program.Main(new[] { Path.Combine(Dir, "missing.txt") }));
+    }
 }
