@@ -88,9 +88,8 @@ namespace TRAD_TALNEVIK
                 return;
             }
 
-            // Only the text between the first and second "=" is kept, so a value that itself
-            // contains "=" is cut short.
-            string[] ListChaine = txt.Split('=');
+            // Split at the first "=" only, so a value that itself contains "=" is kept whole.
+            string[] ListChaine = txt.Split(new[] { '=' }, 2);
             string Motdecle = ListChaine[0].ToUpper();
 
             // Lines without "=", such as the closing "}", set nothing.

@@ -63,6 +63,7 @@ public class JobTests : IDisposable
     {
         CL_FileCFG FileCFG = LoadCfg(Write("cfg.txt", TwoSetups));
         FileCFG[0].SetString("PATH TRAD =");
+        FileCFG[0].Add("help=1.txt");
         FileCFG.Save();
 
         Assert.Contains("\tPATH TRAD = ", File.ReadAllLines(FileCFG.PathFileCfg));
@@ -70,7 +71,7 @@ public class JobTests : IDisposable
         Assert.Equal(2, Again.Count);
         Assert.Equal("second", Again.Current.Name);
         Assert.Equal(Application.StartupPath, Again[0].PathTrad);
-        Assert.Equal(new[] { "x.txt" }, Again[0].ToArray());
+        Assert.Equal(new[] { "x.txt", "help=1.txt" }, Again[0].ToArray());
         Assert.Equal(new[] { "/trad", "work", "Work", "English" }, new[] { Again.Current.PathTrad, Again.Current.FolderTrad, Again.Current.Trad, Again.Current.Dest });
         Assert.Equal(new[] { "a.txt", "b.txt" }, Again.Current.ToArray());
     }
