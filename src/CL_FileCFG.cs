@@ -72,54 +72,57 @@ namespace TRAD_TALNEVIK
             }
         }
 
-        public void Save()
+        public int Save()
         {
             try
             {
-                StreamWriter Writer = new StreamWriter(PathFileCfg);
-                // These header lines hold no "CONFIG" and are skipped on load.
-                Writer.WriteLine("Soft-ID-Tech");
-                Writer.WriteLine("Soft-ID-VALDETIATrad = V1.00");
-                for (int i = 0; i < this.Count; i++)
+                using (StreamWriter Writer = new StreamWriter(PathFileCfg))
                 {
-                    CL_Config Config = this[i];
-                    // WriteLine of NewLine gives two blank lines between blocks; Load ignores
-                    // empty lines.
-                    Writer.WriteLine(Writer.NewLine);
-                    if( Config == Current )
+                    // These header lines hold no "CONFIG" and are skipped on load.
+                    Writer.WriteLine("Soft-ID-Tech");
+                    Writer.WriteLine("Soft-ID-VALDETIATrad = V1.00");
+                    for (int i = 0; i < this.Count; i++)
                     {
-                        Writer.WriteLine("CONFIG*");
+                        CL_Config Config = this[i];
+                        // WriteLine of NewLine gives two blank lines between blocks; Load ignores
+                        // empty lines.
+                        Writer.WriteLine(Writer.NewLine);
+                        if( Config == Current )
+                        {
+                            Writer.WriteLine("CONFIG*");
+                        }
+                        else
+                        {
+                            Writer.WriteLine("CONFIG");
+                        }
+                        Writer.WriteLine(Config.StringName());
+
+                        Writer.WriteLine("\t" + Config.StringPathLang());
+
+                        Writer.WriteLine("\t" + Config.StringFolderSource());
+                        Writer.WriteLine("\t" + Config.StringSource());
+
+                        Writer.WriteLine("\t" + Config.StringFolderDest());
+                        Writer.WriteLine("\t" + Config.StringDest());
+
+                        Writer.WriteLine("\t" + Config.StringPathTrad());
+                        Writer.WriteLine("\t" + Config.StringFolderTrad());
+                        Writer.WriteLine("\t" + Config.StringTrad());
+
+                        for (int j = 0; j < Config.Count; j++)
+                        {
+                            Writer.WriteLine("\t" + Config.StringFile(j));
+                        }
+                        Writer.WriteLine("}");
                     }
-                    else
-                    {
-                        Writer.WriteLine("CONFIG");
-                    }
-                    Writer.WriteLine(Config.StringName());
-
-                    Writer.WriteLine("\t" + Config.StringPathLang());
-
-                    Writer.WriteLine("\t" + Config.StringFolderSource());
-                    Writer.WriteLine("\t" + Config.StringSource());
-
-                    Writer.WriteLine("\t" + Config.StringFolderDest());
-                    Writer.WriteLine("\t" + Config.StringDest());
-
-                    Writer.WriteLine("\t" + Config.StringPathTrad());
-                    Writer.WriteLine("\t" + Config.StringFolderTrad());
-                    Writer.WriteLine("\t" + Config.StringTrad());
-
-                    for (int j = 0; j < Config.Count; j++)
-                    {
-                        Writer.WriteLine("\t" + Config.StringFile(j));
-                    }
-                    Writer.WriteLine("}");
+                    Writer.Close();
                 }
-                Writer.Close();
             }
             catch (Exception)
             {
-
+                return 0;
             }
+            return 1;
         }
     }
 }

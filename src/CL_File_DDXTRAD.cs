@@ -24,9 +24,10 @@ namespace TRAD_TALNEVIK
             {
                 return 0;
             }
+            StreamReader Reader = null;
             try
             {
-                StreamReader Reader = new StreamReader(FileName);
+                Reader = new StreamReader(FileName);
                 this.Clear();
                 string LigneTxt = Reader.ReadLine();
                 while (LigneTxt != null)
@@ -43,6 +44,7 @@ namespace TRAD_TALNEVIK
             }
             catch (Exception)
             {
+                Reader?.Close();
                 return 0;
             }
             return 1;
@@ -52,12 +54,14 @@ namespace TRAD_TALNEVIK
         {
             try
             {
-                StreamWriter Writer = new StreamWriter(FilePath);
-                for (int i = 0; i < this.Count(); i++)
+                using (StreamWriter Writer = new StreamWriter(FilePath))
                 {
-                    Writer.WriteLine(this[i].ToString(Mode));
+                    for (int i = 0; i < this.Count(); i++)
+                    {
+                        Writer.WriteLine(this[i].ToString(Mode));
+                    }
+                    Writer.Close();
                 }
-                Writer.Close();
             }
             catch (Exception)
             {

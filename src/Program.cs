@@ -35,15 +35,24 @@ namespace TRAD_TALNEVIK
                     Console.WriteLine("cannot read " + PathSource);
                     continue;
                 }
-                // A missing work file is no error: nothing is translated yet.
+                // A missing work file is no error: nothing is translated yet. One that cannot be
+                // read is left as it is, not overwritten with a partial read.
                 string PathWork = Path.Combine(Config.PathTrad, Config.FolderTrad, Name);
                 CL_File_DDXTRAD FileWork = new CL_File_DDXTRAD();
-                FileWork.Load(PathWork, ModeLineTRAD.TRADUCTION);
+                if ((FileWork.Load(PathWork, ModeLineTRAD.TRADUCTION) == 0) && File.Exists(PathWork))
+                {
+                    Console.WriteLine("cannot read " + PathWork);
+                    continue;
+                }
                 FileSource.Combinate(FileWork, true);
                 Write(FileSource, PathWork, ModeLineTRAD.TRADUCTION);
                 Write(FileSource, Path.Combine(Config.PathLang, Config.FolderDest, Name), Mode);
             }
-            FileCFG.Save();
+            if (FileCFG.Save() == 0)
+            {
+                Console.WriteLine("cannot write " + args[0]);
+                return 1;
+            }
             return 0;
         }
 

@@ -64,7 +64,7 @@ public class JobTests : IDisposable
         CL_FileCFG FileCFG = LoadCfg(Write("cfg.txt", TwoSetups));
         FileCFG[0].SetString("PATH TRAD =");
         FileCFG[0].Add("help=1.txt");
-        FileCFG.Save();
+        Assert.Equal(1, FileCFG.Save());
 
         Assert.Contains("\tPATH TRAD = ", File.ReadAllLines(FileCFG.PathFileCfg));
         CL_FileCFG Again = LoadCfg(FileCFG.PathFileCfg);
@@ -74,6 +74,9 @@ public class JobTests : IDisposable
         Assert.Equal(new[] { "x.txt", "help=1.txt" }, Again[0].ToArray());
         Assert.Equal(new[] { "/trad", "work", "Work", "English" }, new[] { Again.Current.PathTrad, Again.Current.FolderTrad, Again.Current.Trad, Again.Current.Dest });
         Assert.Equal(new[] { "a.txt", "b.txt" }, Again.Current.ToArray());
+
+        Again.PathFileCfg = Path.Combine(Dir, "missing", "cfg.txt");
+        Assert.Equal(0, Again.Save());
     }
 
     private CL_File_DDXTRAD LoadLang(ModeLineTRAD Mode, params string[] Lines)
@@ -94,7 +97,9 @@ public class JobTests : IDisposable
 
         Assert.Equal(TypeLineTRAD.Traduit, LoadLang(ModeLineTRAD.TRANSLATION, " 14=z !!!")[0].TypeL);
         Assert.Equal(0, new CL_File_DDXTRAD().Load(Path.Combine(Dir, "missing.txt"), ModeLineTRAD.TRANSLATION));
-        Assert.Equal(0, new CL_File_DDXTRAD().Load(Write("bad.txt", "12a=x"), ModeLineTRAD.TRANSLATION));
+        string Bad = Write("bad.txt", "12a=x");
+        Assert.Equal(0, new CL_File_DDXTRAD().Load(Bad, ModeLineTRAD.TRANSLATION));
+        File.WriteAllText(Bad, "12=x");
     }
 
     [Theory]
@@ -138,6 +143,15 @@ public class JobTests : IDisposable
         Assert.False(File.Exists(Path.Combine(Dir, "lang/en/b.txt")));
         string[] Lines = File.ReadAllLines(Cfg);
         Assert.Equal("CONFIG*", Lines[Array.IndexOf(Lines, "{ main") - 1]);
+
+        Write("lang/fr/b.txt", "1=un", "2=deux");
+        Write("trad/b.txt", " 1=one", "2x=bad", " 2=two");
+        using (new StreamReader(Cfg))
+        {
+            Assert.Equal(1, Program.Main(new[] { Cfg }));
+        }
+        Assert.Equal(new[] { " 1=one", "2x=bad", " 2=two" }, File.ReadAllLines(Path.Combine(Dir, "trad/b.txt")));
+        Assert.False(File.Exists(Path.Combine(Dir, "lang/en/b.txt")));
 
         Assert.Equal(1, Program.Main(new[] { Path.Combine(Dir, "missing.txt") }));
     }
