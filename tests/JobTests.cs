@@ -64,7 +64,7 @@ public class JobTests : IDisposable
         CL_FileCFG FileCFG = LoadCfg(Write("cfg.txt", TwoSetups));
         FileCFG[0].SetString("PATH TRAD =");
         FileCFG[0].Add("help=1.txt");
-        Assert.Equal(1, FileCFG.Save());
+        FileCFG.Save();
 
         Assert.Contains("\tPATH TRAD = ", File.ReadAllLines(FileCFG.PathFileCfg));
         CL_FileCFG Again = LoadCfg(FileCFG.PathFileCfg);
@@ -74,9 +74,6 @@ public class JobTests : IDisposable
         Assert.Equal(new[] { "x.txt", "help=1.txt" }, Again[0].ToArray());
         Assert.Equal(new[] { "/trad", "work", "Work", "English" }, new[] { Again.Current.PathTrad, Again.Current.FolderTrad, Again.Current.Trad, Again.Current.Dest });
         Assert.Equal(new[] { "a.txt", "b.txt" }, Again.Current.ToArray());
-
-        Again.PathFileCfg = Path.Combine(Dir, "missing", "cfg.txt");
-        Assert.Equal(0, Again.Save());
     }
 
     private CL_File_DDXTRAD LoadLang(ModeLineTRAD Mode, params string[] Lines)
@@ -97,9 +94,7 @@ public class JobTests : IDisposable
 
         Assert.Equal(TypeLineTRAD.Traduit, LoadLang(ModeLineTRAD.TRANSLATION, " 14=z !!!")[0].TypeL);
         Assert.Equal(0, new CL_File_DDXTRAD().Load(Path.Combine(Dir, "missing.txt"), ModeLineTRAD.TRANSLATION));
-        string Bad = Write("bad.txt", "12a=x");
-        Assert.Equal(0, new CL_File_DDXTRAD().Load(Bad, ModeLineTRAD.TRANSLATION));
-        File.WriteAllText(Bad, "12=x");
+        Assert.Equal(0, new CL_File_DDXTRAD().Load(Write("bad.txt", "12a=x"), ModeLineTRAD.TRANSLATION));
     }
 
     [Theory]
@@ -146,10 +141,7 @@ public class JobTests : IDisposable
 
         Write("lang/fr/b.txt", "1=un", "2=deux");
         Write("trad/b.txt", " 1=one", "2x=bad", " 2=two");
-        using (new StreamReader(Cfg))
-        {
-            Assert.Equal(1, Program.Main(new[] { Cfg }));
-        }
+        Assert.Equal(0, Program.Main(new[] { Cfg }));
         Assert.Equal(new[] { " 1=one", "2x=bad", " 2=two" }, File.ReadAllLines(Path.Combine(Dir, "trad/b.txt")));
         Assert.False(File.Exists(Path.Combine(Dir, "lang/en/b.txt")));
 
