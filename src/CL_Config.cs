@@ -15,7 +15,7 @@ namespace TRAD_TALNEVIK
         public string Name { get; set; }
         public string StringName() 
         {
-            return "{ " + Name; ;
+            return "{ " + Name;
         }
         public CL_Config()
         {

@@ -91,7 +91,7 @@ namespace TRAD_TALNEVIK
                             IndexBestLigne = j;
                             // With flag_Init, an empty translation resets the entry to its source
                             // text as original instead of copying the blank.
-                            if ((LineTrad.Chaine.Trim() == string.Empty) && (flag_Init != false))
+                            if ((LineTrad.Chaine.Trim() == string.Empty) && flag_Init)
                             {
                                 // INIT
                                 LineOR.Chaine = LineOR.ChaineSource;

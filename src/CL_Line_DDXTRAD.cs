@@ -124,7 +124,7 @@ namespace TRAD_TALNEVIK
                 }
                 // Throws on keys such as "12a" or values beyond long; Load's catch then fails the
                 // whole file.
-                this.Index = System.Convert.ToInt64(ChaineValeur.Trim());
+                this.Index = System.Convert.ToInt64(ChaineValeur);
                 if (mode == ModeLineTRAD.TRADUCTION)
                 {
                     // In TRADUCTION mode text containing "!!!" is treated as untranslated even if
@@ -137,8 +137,7 @@ namespace TRAD_TALNEVIK
                 }
 
                 string AddIndex = "(" + this.Index.ToString() + ")";
-                bool calAdd = ChaineCommentaire.Contains(AddIndex);
-                if (calAdd == true)
+                if (ChaineCommentaire.Contains(AddIndex))
                 {
                     this.TypeL = TypeLineTRAD.Original;
                     ChaineCommentaire = ChaineCommentaire.Replace(AddIndex, "");
