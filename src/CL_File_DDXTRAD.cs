@@ -107,9 +107,8 @@ namespace TRAD_TALNEVIK
                         }
                         else
                         {
-                            // Passing a larger index means this entry is absent; the next search
-                            // restarts from IndexBestLigne, which entries of index 0 can hold back
-                            // so repeated 0 indexes are found again.
+                            // Passing a larger index means this entry is absent; IndexBestLigne is
+                            // still 0 here, so the next search restarts from the top.
                             if (LineOR.Index < LineTrad.Index)
                             {
                                 FileIndex = IndexBestLigne;
